@@ -85,7 +85,7 @@ public class StageMan_2 : MonoBehaviour
 	/// Depth thresholds for a bonus row of four air gifts, placed 110 units below the current
 	/// threshold. beyerNum walks this array and must stay below its length of 12.
 	/// </summary>
-	private int[] beyer = new int[] { -180, 400, -520, -650, -800, -980, -1150, -1350, -1550, -1750, -1900, -2300 };
+	private int[] beyer = new int[] { -180, -400, -520, -650, -800, -980, -1150, -1350, -1550, -1750, -1900, -2300 };
 	int beyerNum;
 	
 	//----------------------ゲーム・オーバーリザルト--
@@ -591,7 +591,7 @@ public class StageMan_2 : MonoBehaviour
         // 10 units before the goal. A more negative branchMeterUp means a wider gap.
         if (spPoint.position.y - newBranch.position.y <= branchMeterUp && maxY > maxMeter + 10)
         {
-            float clampBranch = Mathf.Clamp(0f, maxY, -1000); 
+            float clampBranch = Mathf.Clamp(maxY, -1000, 0f); 
             int bm = UnityEngine.Random.Range(0, (int)clampBranch / 3); 
             float rX = UnityEngine.Random.Range(-7f, 8f); 
             Vector3 newPos = new Vector3(rX, spPoint.position.y, 0.3f);

@@ -932,8 +932,8 @@ public class StageMan_4: MonoBehaviour
 		{
 			Application.Quit();
 		}
-		// A clear with panels still counted offers the stage select. Otherwise Replay is shown.
-		if( stageClear && octoPaneNum >= 1)
+		// A clear with no panel left offers the stage select. Otherwise Replay is shown.
+		if( stageClear && octoPaneNum < 1)
 		{
   		if (GUI.Button(new Rect( widthCnt * 1.2f , hightCnt * 1.6f, widthCnt * 0.65f,hightCnt * 0.12f), "Stage"))
 		{
