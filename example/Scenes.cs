@@ -222,7 +222,7 @@ public static class Scenes
 
 	private static void Stage3()
 	{
-		StageMan_3 s = Stage<StageMan_3>(3, 9, 11, -3, 8, false);
+		StageMan_3 s = Stage<StageMan_3>(3, 9, 11, -5, 8, false);
 		s.mamed_Att = Obj("mamed_Att", "Attack", 1, 1, true, prefabs).transform;
 		s.mamed_Att.gameObject.AddComponent<St3_mamed_Att>();
 		Transform att = Obj("octo_att", "bDMG", 1, 1, true, prefabs).transform;

@@ -99,6 +99,20 @@ namespace UnityEngine
 		public static IDictionary<string, int> prefs { get { return PlayerPrefs.values; } }
 		public static float axis { set { Input.horizontal = value; } }
 
+		/// <summary>The active objects of that name.</summary>
+		public static List<GameObject> All(string name)
+		{
+			List<GameObject> found = new List<GameObject>();
+			foreach (GameObject g in Runtime.objects)
+			{
+				if (g.name == name && g.activeInHierarchy)
+				{
+					found.Add(g);
+				}
+			}
+			return found;
+		}
+
 		/// <summary>Forgets the scene, the saved values, the time and the input.</summary>
 		public static void Reset(int seed)
 		{
