@@ -127,17 +127,32 @@ static class Play
 		return int.Parse(Texts("Box")[0]);
 	}
 
-	/// <summary>The full-screen fade's colour in the last frame.</summary>
+	/// <summary>The colour of the last full-screen fade drawn in the last frame.</summary>
 	public static Color Fade()
 	{
+		Color color = new Color();
 		foreach (GUIItem item in Host.gui)
 		{
 			if (item.kind == "DrawTexture" && item.text == "white")
 			{
-				return item.color;
+				color = item.color;
 			}
 		}
-		return new Color();
+		return color;
+	}
+
+	/// <summary>Puts the object on the player for one frame.</summary>
+	public static void Bump(Transform t)
+	{
+		t.position = Man.position;
+		Host.Step(Frame);
+	}
+
+	public static Transform Spawn(Transform prefab)
+	{
+		Transform t = (Transform)Object.Instantiate(prefab, new Vector3(0, 300, 0), Quaternion.identity);
+		Host.Step(Frame);
+		return t;
 	}
 
 	public static string Texture(GameObject g)
