@@ -83,6 +83,7 @@ public class Jobs
 		Play.Run(9);
 		Assert.Equal(1, Host.prefs["St2_Mamed1"]);
 		Assert.Null(Play.Find("Stage2Girl"));
+		Assert.Null(Play.Drawn("Button", "Replay"));
 		Assert.True(Play.Button("Stage"));
 		Assert.Equal("StageSelect", Host.levelAsked);
 	}
@@ -101,10 +102,10 @@ public class Jobs
 		Play.Hold(new Vector3(-5, 8, 0), 72, 25);
 		Transform panel = Play.Find("octo_panel(Clone)").transform;
 		Play.Attack(panel, 10);
-		Play.Run(1);
+		Play.Hold(new Vector3(-5, 8, 0), 1, 25);
 		Assert.Null(Play.Find("octo_panel(Clone)"));
 		Assert.False(Host.prefs.ContainsKey("St2_Mamed7"));
-		Play.Hold(new Vector3(-5, 8, 0), 29, 25);
+		Play.Hold(new Vector3(-5, 8, 0), 30, 25);
 		Transform octopus = Play.Find("Octopus").transform;
 		Play.Attack(octopus, 15);
 		Assert.Equal(3, Play.Get(octopus.GetComponent<St3_Octopus>(), "status"));
@@ -132,7 +133,7 @@ public class Jobs
 		Assert.False(stage.dacco1.activeSelf);
 		Play.Run(3);
 		Assert.Equal(4, Host.prefs["St2_Mamed2"]);
-		Assert.NotNull(Play.Drawn("Button", "Stage"));
+		Assert.Null(Play.Drawn("Button", "Replay"));
 	}
 
 	private static int Region(Vector3 p)

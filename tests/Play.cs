@@ -41,12 +41,13 @@ static class Play
 	public static Transform Man { get { return Find("Man").transform; } }
 	public static MonoBehaviour Controller { get { return Find("Man").GetComponent<MonoBehaviour>(); } }
 
-	/// <summary>Runs while holding the player at a point, and at an HP when one is given.</summary>
+	/// <summary>Runs while holding the player still at a point, and at an HP when one is given.</summary>
 	public static void Hold(Vector3 at, float seconds, int hp = 0)
 	{
 		for (int i = (int)System.Math.Round(seconds / Frame); i > 0; i--)
 		{
 			Man.position = at;
+			Set(Controller, "moveDir", Vector3.zero);
 			if (hp > 0)
 			{
 				Set(Controller, "pHp", hp);

@@ -106,7 +106,7 @@ public class Rules
 		Play.Hold(Play.Find("sGoal").transform.position, 0.04f);
 		Play.Run(9);
 		Assert.Equal(3, Host.prefs["St2_Mamed1"]);
-		Assert.NotNull(Play.Drawn("Button", "Stage"));
+		Assert.Null(Play.Drawn("Button", "Replay"));
 	}
 
 	[Fact]
