@@ -239,17 +239,13 @@ public static class Scenes
 			bong[i] = Obj("St3_bong" + (i + 1), w: 2, h: 2, x: -40 + 5 * i).transform;
 			bong[i].gameObject.AddComponent<St3_bong>().bongNum = i + 1;
 		}
-		GameObject octopus = Hidden("Octopus", "Untagged", 4, 4, true);
-		octopus.transform.position = new Vector3(12, 8, 0);
-		octopus.collider.enabled = false;
+		GameObject octopus = Boss("Octopus");
 		St3_Octopus o = octopus.AddComponent<St3_Octopus>();
 		o.octo_att = att;
 		o.Att_Ipt = Obj("Att_Ipt", parent: octopus.transform).transform;
 		o.St3_bong = bong[2];
 		s.octopus = octopus.transform;
-		GameObject tutos = Hidden("tutos", "Untagged", 4, 4, true);
-		tutos.transform.position = new Vector3(12, 8, 0);
-		tutos.collider.enabled = false;
+		GameObject tutos = Boss("tutos");
 		St3_Tutos t = tutos.AddComponent<St3_Tutos>();
 		t.octo_att = att;
 		t.Att_Ipt = Obj("Att_Ipt", parent: tutos.transform).transform;
@@ -259,6 +255,15 @@ public static class Scenes
 		t.StageMan = s.gameObject;
 		s.tutos = tutos.transform;
 		Wire(s);
+	}
+
+	/// <summary>A boss waiting right of the screen, hidden, with its collider off until it comes in.</summary>
+	private static GameObject Boss(string name)
+	{
+		GameObject boss = Hidden(name, "Untagged", 4, 4, true);
+		boss.transform.position = new Vector3(12, 8, 0);
+		boss.collider.enabled = false;
+		return boss;
 	}
 
 	private static void Stage4()
