@@ -129,7 +129,7 @@ public static class Scenes
 
 	/// <summary>What every stage has: camera, Sky, Man with the stage's controller, Facebook, pause panel, the
 	/// touch buttons, pickups and creatures.</summary>
-	private static T Stage<T>(int num, float cameraY, float cameraSize, float manX, float manY, bool stage4) where T : MonoBehaviour, new()
+	private static T Stage<T>(int num, float cameraY, float cameraSize, float manX, float manY) where T : MonoBehaviour, new()
 	{
 		GameObject cam = Camera(cameraY, cameraSize);
 		Obj("Sky", parent: cam.transform, z: 20).AddComponent<CameraShake>();
@@ -168,11 +168,15 @@ public static class Scenes
 		GameObject branch = Obj("branch", "FootingBar", 3, 0.5f, true, prefabs);
 		branch.AddComponent<Footing>();
 		Set(s, "branch", branch.transform);
-		Set(s, "sGoal", Obj("sGoal", "Goal", 30, 1, true));
-		Set(s, "jewelry", Obj("jewelry", "Jewel", 1, 1, true).transform);
-		Set(s, "icon_jewelry", Hidden("icon_jewelry").transform);
+		// Stage 4 has no goal and no jewel of these names: its panels take the tag Jewel.
+		if (num != 4)
+		{
+			Set(s, "sGoal", Obj("sGoal", "Goal", 30, 1, true));
+			Set(s, "jewelry", Obj("jewelry", "Jewel", 1, 1, true).transform);
+			Set(s, "icon_jewelry", Hidden("icon_jewelry").transform);
+		}
 		GameObject eye = Obj("ManEye", "Item", 1, 1, true);
-		if (stage4)
+		if (num == 4)
 		{
 			eye.AddComponent<St4_Eye>();
 		}
@@ -181,9 +185,13 @@ public static class Scenes
 			eye.AddComponent<Item_ManEye>();
 		}
 		Set(s, "ManEye", eye.transform);
-		GameObject girl = Hidden("icon_girl", "IcGirl", 2, 2, true);
-		girl.AddComponent<Icon_Girl>();
-		Set(s, "icon_girl", girl);
+		// Stages 3 to 5 have the icon girl.
+		if (num != 2)
+		{
+			GameObject girl = Hidden("icon_girl", "IcGirl", 2, 2, true);
+			girl.AddComponent<Icon_Girl>();
+			Set(s, "icon_girl", girl);
+		}
 
 		GameObject bbocka = Obj("Mon_bbocka", "bbocka", 2, 2, true, null, 0, 100);
 		Mon_bbocka b = bbocka.AddComponent<Mon_bbocka>();
@@ -196,6 +204,7 @@ public static class Scenes
 		j.airJoss = Obj("airJoss", "joss", 2, 2, true, prefabs).transform;
 		Set(s, "Mon_Joss", joss.transform);
 		GameObject turtle = Hidden("Mon_turtle", "turtle", 2, 2, true);
+		turtle.transform.position = new Vector3(-10, 100, 0);
 		turtle.AddComponent<Mon_turtle>().txtScore = txt;
 		Set(s, "Mon_turtle", turtle.transform);
 		return s;
@@ -203,7 +212,7 @@ public static class Scenes
 
 	private static void Stage2()
 	{
-		StageMan_2 s = Stage<StageMan_2>(2, -2, 10, 0, 0, false);
+		StageMan_2 s = Stage<StageMan_2>(2, -2, 10, 0, 0);
 		Obj("spPoint", parent: UnityEngine.Camera.main.transform, y: -12, z: 10);
 		Obj("Stage2Girl", x: 3, y: -2, z: 1);
 		GameObject set = Obj("footingBar_Set1", parent: prefabs);
@@ -222,7 +231,7 @@ public static class Scenes
 
 	private static void Stage3()
 	{
-		StageMan_3 s = Stage<StageMan_3>(3, 9, 11, -5, 8, false);
+		StageMan_3 s = Stage<StageMan_3>(3, 9, 11, -5, 8);
 		s.mamed_Att = Obj("mamed_Att", "Attack", 1, 1, true, prefabs).transform;
 		s.mamed_Att.gameObject.AddComponent<St3_mamed_Att>();
 		Transform att = Obj("octo_att", "bDMG", 1, 1, true, prefabs).transform;
@@ -268,7 +277,7 @@ public static class Scenes
 
 	private static void Stage4()
 	{
-		StageMan_4 s = Stage<StageMan_4>(4, 3, 10, 0, 3, true);
+		StageMan_4 s = Stage<StageMan_4>(4, 3, 10, 0, 3);
 		GameObject panel = Obj("Scan_panel", "Jewel", 3, 3, true, prefabs);
 		Scan_panel p = panel.AddComponent<Scan_panel>();
 		p.octoEye = Obj("octoEye", parent: panel.transform).transform;
@@ -282,7 +291,7 @@ public static class Scenes
 
 	private static void Stage5()
 	{
-		StageMan_5 s = Stage<StageMan_5>(5, 2.1f, 10, 0, 0, false);
+		StageMan_5 s = Stage<StageMan_5>(5, 2.1f, 10, 0, 0);
 		Obj("spPoint", parent: UnityEngine.Camera.main.transform, y: 12, z: 10);
 		s.branch.gameObject.AddComponent<CsBranch>();
 		// The first branches under the climber, up to where the spawning takes over.

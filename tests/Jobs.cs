@@ -129,6 +129,8 @@ public class Jobs
 		Play.Hold(panels[0].transform.position, 0.1f);
 		Assert.False(stage.dacco2.activeSelf);
 		Assert.True(stage.dacco1.activeSelf);
+		Play.Run(3);
+		Assert.False(Host.prefs.ContainsKey("St2_Mamed2"));
 		Play.Hold(panels[1].transform.position, 0.1f);
 		Assert.False(stage.dacco1.activeSelf);
 		Play.Run(3);
