@@ -68,10 +68,9 @@ public static class Program
 				Host.axis = float.Parse(arg);
 				break;
 			case "click":
-				GameObject target = GameObject.Find(arg);
+				GameObject target = Named(arg);
 				if (target == null)
 				{
-					Console.WriteLine("no active object " + arg);
 					return;
 				}
 				Host.Click(UnityEngine.Camera.main.WorldToScreenPoint(target.transform.position));
@@ -107,10 +106,9 @@ public static class Program
 				Show();
 				break;
 			case "where":
-				GameObject g = GameObject.Find(arg);
+				GameObject g = Named(arg);
 				if (g == null)
 				{
-					Console.WriteLine("no active object " + arg);
 					return;
 				}
 				Material m = g.renderer == null ? null : g.renderer.material;
@@ -120,6 +118,16 @@ public static class Program
 				Console.WriteLine("unknown command " + command);
 				break;
 		}
+	}
+
+	private static GameObject Named(string name)
+	{
+		GameObject g = GameObject.Find(name);
+		if (g == null)
+		{
+			Console.WriteLine("no active object " + name);
+		}
+		return g;
 	}
 
 	private static void Show()

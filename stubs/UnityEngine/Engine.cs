@@ -274,6 +274,8 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 10;
 
+		internal float halfWidth { get { return orthographicSize * Screen.width / Screen.height; } }
+
 		public static Camera main
 		{
 			get
@@ -292,8 +294,7 @@ namespace UnityEngine
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
 			Vector3 c = transform.position;
-			float w = orthographicSize * Screen.width / Screen.height;
-			return new Vector3((position.x - c.x) / (2 * w) + 0.5f, (position.y - c.y) / (2 * orthographicSize) + 0.5f, position.z - c.z);
+			return new Vector3((position.x - c.x) / (2 * halfWidth) + 0.5f, (position.y - c.y) / (2 * orthographicSize) + 0.5f, position.z - c.z);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
@@ -305,9 +306,8 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 c = transform.position;
-			float w = orthographicSize * Screen.width / Screen.height;
 			Ray ray = new Ray();
-			ray.origin = new Vector3(c.x + (position.x / Screen.width - 0.5f) * 2 * w, c.y + (position.y / Screen.height - 0.5f) * 2 * orthographicSize, c.z);
+			ray.origin = new Vector3(c.x + (position.x / Screen.width - 0.5f) * 2 * halfWidth, c.y + (position.y / Screen.height - 0.5f) * 2 * orthographicSize, c.z);
 			ray.direction = new Vector3(0, 0, 1);
 			return ray;
 		}

@@ -345,12 +345,11 @@ namespace UnityEngine
 			return false;
 		}
 
-		/// <summary>Boxes are the object's position and scale seen on the x-y plane.</summary>
-		private static bool Overlap(Transform a, Transform b)
+		/// <summary>Two boxes, each a centre and a size, overlap on the x-y plane.</summary>
+		private static bool Overlap(Vector3 a, Vector3 aSize, Vector3 b, Vector3 bSize)
 		{
-			Vector3 d = a.position - b.position;
-			return Math.Abs(d.x) * 2 < Math.Abs(a.localScale.x) + Math.Abs(b.localScale.x)
-				&& Math.Abs(d.y) * 2 < Math.Abs(a.localScale.y) + Math.Abs(b.localScale.y);
+			return Math.Abs(a.x - b.x) * 2 < Math.Abs(aSize.x) + Math.Abs(bSize.x)
+				&& Math.Abs(a.y - b.y) * 2 < Math.Abs(aSize.y) + Math.Abs(bSize.y);
 		}
 
 		/// <summary>OnTriggerEnter to the scripts of an object whose collider begins to overlap another.</summary>
@@ -366,7 +365,7 @@ namespace UnityEngine
 				}
 				foreach (Collider b in all)
 				{
-					if (b.gameObject == a.gameObject || !Overlap(a.transform, b.transform))
+					if (b.gameObject == a.gameObject || !Overlap(a.transform.position, a.transform.localScale, b.transform.position, b.transform.localScale))
 					{
 						continue;
 					}
@@ -388,19 +387,14 @@ namespace UnityEngine
 			{
 				return;
 			}
-			float h = cam.orthographicSize;
-			float w = h * Screen.width / Screen.height;
-			Vector3 c = cam.transform.position;
+			Vector3 view = new Vector3(2 * cam.halfWidth, 2 * cam.orthographicSize, 0);
 			foreach (GameObject g in objects.ToArray())
 			{
 				if (g.renderer == null || !g.activeInHierarchy || !Has(g, "OnBecameInvisible"))
 				{
 					continue;
 				}
-				Vector3 p = g.transform.position;
-				Vector3 s = g.transform.localScale;
-				bool visible = Math.Abs(p.x - c.x) * 2 < w * 2 + Math.Abs(s.x) && Math.Abs(p.y - c.y) * 2 < h * 2 + Math.Abs(s.y);
-				if (visible)
+				if (Overlap(g.transform.position, g.transform.localScale, cam.transform.position, view))
 				{
 					seen.Add(g);
 				}
