@@ -21,6 +21,7 @@ public class StageButton : MonoBehaviour {
         {
             buttonOpen = true;
             animation.Play("Ani_Open");
+            ChangeImage();
         }
         else
         {

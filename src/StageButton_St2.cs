@@ -22,6 +22,7 @@ public class StageButton_St2 : MonoBehaviour {
         {
             buttonOpen = true;
             animation.Play("Ani_Open");
+            ChangeImage();
         }
         else
         {

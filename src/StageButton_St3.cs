@@ -16,6 +16,7 @@ public class StageButton_St3 : MonoBehaviour {
         {
             buttonOpen = true;
             animation.Play("Ani_Open");
+            ChangeImage();
         }
         else
         {

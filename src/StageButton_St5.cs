@@ -17,6 +17,7 @@ public class StageButton_St5 : MonoBehaviour {
         {
             buttonOpen = true;
             animation.Play("Ani_Open");
+            ChangeImage();
         }
         else
         {

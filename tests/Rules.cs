@@ -19,6 +19,8 @@ public class Rules
 		Assert.False(Open("Button_2_1"));
 		Assert.True(Open("Button_2_3"));
 		Assert.True(Open("Button_3_1"));
+		Assert.Equal("Icon_Aqua1", Play.Find("Button_3_1").renderer.material.mainTexture.name);
+		Assert.Equal("Icon_Mamed0", Play.Find("Button_2_3").renderer.material.mainTexture.name);
 		Assert.False(Open("Button_3_3"));
 		Assert.True(Open("Button_4_1"));
 		Assert.False(Open("Button_5_1"));
