@@ -220,7 +220,15 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return StartCoroutine((IEnumerator)Runtime.Call(this, methodName, null));
+			Coroutine c = StartCoroutine((IEnumerator)Runtime.Call(this, methodName, null));
+			c.method = methodName;
+			return c;
+		}
+
+		/// <summary>Stops this behaviour's coroutines that were started by that name.</summary>
+		public void StopCoroutine(string methodName)
+		{
+			Runtime.StopCoroutine(this, methodName);
 		}
 
 		/// <summary>Calls the method by name after the delay in scaled seconds.</summary>

@@ -164,6 +164,17 @@ namespace UnityEngine
 			return c;
 		}
 
+		internal static void StopCoroutine(MonoBehaviour owner, string name)
+		{
+			foreach (Coroutine c in routines)
+			{
+				if (c.owner == owner && c.method == name)
+				{
+					c.done = true;
+				}
+			}
+		}
+
 		internal static void Invoke(MonoBehaviour owner, string name, float time)
 		{
 			Coroutine c = new Coroutine();
@@ -254,7 +265,7 @@ namespace UnityEngine
 				{
 					c.done = true;
 				}
-				else if (c.frame < frame && Time.time >= c.until && (c.inner == null || c.inner.done))
+				else if (!c.done && c.frame < frame && Time.time >= c.until && (c.inner == null || c.inner.done))
 				{
 					Step(c);
 				}
