@@ -83,9 +83,9 @@ public class Footing_2 : MonoBehaviour
 	IEnumerator EndDead()
 	{
 		this.animation.Play("Ani_Footing1");
-		yield return new WaitForSeconds(0.5f);
-		// Removing the collider first stops further landings while the fade runs.
+		// Removing the collider first stops further landings while the animation and fade run.
 		Destroy(this.collider);
+		yield return new WaitForSeconds(0.5f);
 		float alpha = 1.0f;
 		// Alpha drops 0.05 per physics step, so about 21 steps pass before the parent is told and
 		// this object is destroyed.

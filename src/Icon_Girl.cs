@@ -3,9 +3,9 @@ using System.Collections;
 public class Icon_Girl : MonoBehaviour
 {
 	/// <summary>
-	/// Static, so every Icon_Girl shares the last value passed to GirliconChick.
+	/// This icon's girl, set by GirliconChick; it picks the touch behaviour.
 	/// </summary>
-	static int girlNum = 0;
+	int girlNum = 0;
 	private int speed = 0;
 	private Vector3 iconDirection;
 	private Vector3 iconPos;

@@ -130,10 +130,10 @@ public class Mon_turtle : MonoBehaviour {
 		dmg = true;
 		
 		Transform txt = Instantiate(txtScore) as Transform;
-		Move();
 		
-		// Read after Move, so the text appears at the new spawn point and keeps the prefab's text.
+		// Read before Move, so the text appears where the hit happened and keeps the prefab's text.
 		Vector3 pos = Camera.main.WorldToViewportPoint(transform.position);
 		txt.position = pos;
+		Move();
 	}
 }

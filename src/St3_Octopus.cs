@@ -2,8 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Boss with 50 hit points. Each hit costs 1, it enters the fast mode at exactly 35 and leaves at
-/// exactly 0. Status 8 means leaving the screen to the right.
+/// Boss with 50 hit points. Each hit costs 1, it enters the fast mode at 35 and leaves at 0.
+/// Status 8 means leaving the screen to the right.
 /// </summary>
 public class St3_Octopus : MonoBehaviour {
 
@@ -101,11 +101,11 @@ public class St3_Octopus : MonoBehaviour {
     private void Moving () {
         transform.Translate (Vector3.up*speed*Time.smoothDeltaTime*ranUp);
         Vector3 nowPos = transform.position;
-        if (nowPos.y > 17) {
-            ranUp = -ranUp;
-        }
-        // Below the floor the direction is forced upward rather than negated, so a boss that
+        // Past the ceiling or the floor the direction is forced rather than negated, so a boss that
         // overshoots cannot get stuck flipping back and forth.
+        if (nowPos.y > 17) {
+            ranUp = -1;
+        }
         if (nowPos.y < -2) {
             ranUp = 1;
         }
@@ -125,7 +125,7 @@ public class St3_Octopus : MonoBehaviour {
 
         Vector3 nowPos = transform.position;
         if (nowPos.y > 17) {
-            ranUp = -ranUp;
+            ranUp = -1;
         }
         if (nowPos.y < -2) {
             ranUp = 1;
@@ -173,6 +173,7 @@ public class St3_Octopus : MonoBehaviour {
                 //  만약 3단계, 즉 빨간 상태라면 원래 이미지 변경.
                 if (status == 3) {
                     renderer.material.mainTexture = Resources.Load("octopus_dmg1") as Texture2D;
+                    StopCoroutine("daccoImage");
                     StartCoroutine("daccoImage");
                 }
                 dmgRan = 6;
@@ -185,13 +186,13 @@ public class St3_Octopus : MonoBehaviour {
         }
         // Equality test: after 15 hits (50 down to 35) the boss switches to fast mode once, with
         // speed 5 and status 3.
-        if (fHp == 35) {
+        if (fHp == 35 && status != 3) {
             //  빠르게 움직임.
             StartCoroutine("daccoImage");
             speed = 5;
             status = 3;
         }
-        if (fHp == 0) {
+        if (fHp == 0 && status != 8) {
             //  퇴장.
             status = 8;
             StartCoroutine("DmgImpect");
@@ -218,14 +219,19 @@ public class St3_Octopus : MonoBehaviour {
     }
 
     /// <summary>
-    /// Damage from outside, 20 per call. It starts the fade only when hit points reach 0 or less,
-    /// and does not change status.
+    /// Damage from outside, 20 per call. At 0 or less it leaves (status 8) and fades; at 35 or less
+    /// it enters the fast mode, as the hits do.
     /// </summary>
     public void DeadCheck() {
         fHp -= 20;
         StartCoroutine("DmgImpect");
         if(fHp <= 0) {
+            status = 8;
             StartCoroutine(EndDead());
+        } else if (fHp <= 35 && status != 3) {
+            StartCoroutine("daccoImage");
+            speed = 5;
+            status = 3;
         }
     }
 

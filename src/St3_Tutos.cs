@@ -18,8 +18,8 @@ public class St3_Tutos : MonoBehaviour {
     private int ranUp = 0;
     private int ranLeft = 0;
     /// <summary>
-    /// Hit points. The fast-mode threshold of 35 and the exit at 0 are checked with equality in
-    /// OnTriggerEnter.
+    /// Hit points. OnTriggerEnter checks the fast-mode threshold of 35 and the exit at 0 with
+    /// equality; DeadCheck, which takes 20 at once, checks them as bounds.
     /// </summary>
     private int fHp = 60;
     private float attDelay;
@@ -127,7 +127,7 @@ public class St3_Tutos : MonoBehaviour {
         transform.Translate (Vector3.up*speed*Time.smoothDeltaTime*ranUp);
         Vector3 nowPos = transform.position;
         if (nowPos.y > 17) {
-            ranUp = -ranUp;
+            ranUp = -1;
         }
         if (nowPos.y < -2) {
             ranUp = 1;
@@ -149,7 +149,7 @@ public class St3_Tutos : MonoBehaviour {
 
         Vector3 nowPos = transform.position;
         if (nowPos.y > 17) {
-            ranUp = -ranUp;
+            ranUp = -1;
         }
         if (nowPos.y < -2) {
             ranUp = 1;
@@ -198,7 +198,7 @@ public class St3_Tutos : MonoBehaviour {
                 }
             }
         }
-        if (fHp == 35) {
+        if (fHp == 35 && status != 3) {
             //  빠르게 움직임.
             StartCoroutine("daccoImage");
             // The speed is already 5 here, so fast mode changes only the movement pattern and the
@@ -206,7 +206,7 @@ public class St3_Tutos : MonoBehaviour {
             speed = 5;
             status = 3;
         }
-        if (fHp == 0) {
+        if (fHp == 0 && status != 8) {
             //  퇴장.
             status = 8;
             StartCoroutine("DmgImpect");
@@ -234,7 +234,12 @@ public class St3_Tutos : MonoBehaviour {
         fHp -= 20;
         StartCoroutine("DmgImpect");
         if(fHp <= 0) {
+            status = 8;
             StartCoroutine(EndDead());
+        } else if (fHp <= 35 && status != 3) {
+            StartCoroutine("daccoImage");
+            speed = 5;
+            status = 3;
         }
     }
 

@@ -28,8 +28,8 @@ public class St4_octopus : MonoBehaviour {
     void MoveReset()
     {
         transform.renderer.material.mainTexture = Resources.Load("octopus_ball1") as Texture2D;
-        // opos still holds the position from the previous reset (zero on the first call); beyond
-        // 60 from centre the target is drawn from the opposite side.
+        opos = transform.position;
+        // Beyond 60 from centre the target is drawn from the opposite side.
         if (opos.x < -60)
             movePoint.x = Random.Range(10, 80);
         else if (opos.x > 60)
@@ -44,8 +44,8 @@ public class St4_octopus : MonoBehaviour {
             movePoint.y = Random.Range(-80, 80);
         moveStart = true;
         movePatton = Random.Range(0, 4);
+        StopCoroutine("daccoImage");
         StartCoroutine("daccoImage");
-        opos = transform.position;
     }
 	// Update is called once per frame
 	void Update () {
@@ -53,7 +53,7 @@ public class St4_octopus : MonoBehaviour {
         float movePointNew = Vector3.Distance(transform.position, movePoint);
 
         if (moveStart == true)
-            transform.Translate(movePoint * Time.smoothDeltaTime * 0.5f);
+            transform.Translate((movePoint - opos) * Time.smoothDeltaTime * 0.5f);
 
         if (movePointNew < 5f && moveStart == true)
             moveStart = false;
@@ -78,7 +78,7 @@ public class St4_octopus : MonoBehaviour {
         transform.Translate(Vector3.up * speed * Time.smoothDeltaTime * ranUp);
         Vector3 postion = transform.position;
         if (postion.y > (opos.y + 25f))
-            ranUp = -ranUp;
+            ranUp = -1;
         if (postion.y < (opos.y - 25f))
             ranUp = 1;
     }
@@ -87,7 +87,7 @@ public class St4_octopus : MonoBehaviour {
         transform.Translate(Vector3.left * speed * Time.smoothDeltaTime * ranLeft);
         Vector3 postion = transform.position;
         if (postion.x < (opos.x - 25f))
-            ranLeft = -ranLeft;
+            ranLeft = -1;
         if (postion.x > (opos.x + 25f))
             ranLeft = 1;
     }
@@ -97,13 +97,13 @@ public class St4_octopus : MonoBehaviour {
         transform.Translate(Vector3.left * speed * Time.smoothDeltaTime * ranLeft);
         Vector3 postion = transform.position;
         if (postion.y > (opos.y + 25f))
-            ranUp = -ranUp;
+            ranUp = -1;
 
         if (postion.y < (opos.y - 25f))
             ranUp = 1;
 
         if (postion.x < (opos.x - 25f))
-            ranLeft = -ranLeft;
+            ranLeft = -1;
 
         if (postion.x > (opos.x + 25f))
             ranLeft = 1;

@@ -744,7 +744,8 @@ public class StageMan_2 : MonoBehaviour
 				// this drain at once and a second crab restarts the full count.
 				warpJump = false;
 				crabTime =0;
-				StartCoroutine(crabDmg());
+				StopCoroutine("crabDmg");
+				StartCoroutine("crabDmg");
 				break;
                 
         	case "joss":

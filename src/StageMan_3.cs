@@ -247,9 +247,9 @@ public class StageMan_3 : MonoBehaviour {
 
 		int octoInt = octoTotal;
 
-		// The loop runs octoTotal + 1 times, and each wait is 5 s shorter than the one before.
-		// With octoTotal 2, panels appear at 70, 135 and 195 s.
-		while (octoInt >=0){
+		// The loop runs octoTotal times, and each wait is 5 s shorter than the one before.
+		// With octoTotal 2, panels appear at 70 and 135 s.
+		while (octoInt >0){
 
 		yield return new WaitForSeconds (OctoDelay);
 
@@ -503,6 +503,7 @@ public class StageMan_3 : MonoBehaviour {
 		AudioSource.PlayClipAtPoint(sndOk,transform.position);
 		yield return new WaitForSeconds (2.1f);
 		stageClear = true;
+		mamedWget = true;
 
 		int	stNum = PlayerPrefs.GetInt("St2_Mamed"+currentStage,0);		//　クリア記念メニュー獲得
 
@@ -780,7 +781,8 @@ public class StageMan_3 : MonoBehaviour {
 				// once.
 				warpJump	=	false; 
 				crabTime =0;
-				StartCoroutine(crabDmg());
+				StopCoroutine("crabDmg");
+				StartCoroutine("crabDmg");
 
 				break;
 
@@ -924,8 +926,8 @@ public class StageMan_3 : MonoBehaviour {
 				
 				} 
 
-			// Stage select is offered here only after a clear with the jewel collected and
-			// mamedWget set. Otherwise Replay is shown.
+			// Stage select is offered here only after a clear (PlayerGoal sets mamedWget) with the
+			// jewel collected. Otherwise Replay is shown.
 			if(stageClear == true && jewelryNum >=1 && mamedWget==true){			//ダコVSダコ勝利と記念取得済み
 								if (GUI.Button (new Rect(widthCnt * 1.2f, hightCnt * 1.6f , widthCnt * 0.65f , hightCnt * 0.12f), "Stage")) {
 									Admob.SendMessage("BannerOff",SendMessageOptions.DontRequireReceiver);

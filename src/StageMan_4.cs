@@ -92,10 +92,10 @@ public class StageMan_4: MonoBehaviour
 	/// </summary>
 	private int[] gameTimer = {0,120,140,160,180,200,220,250,270,300,320,340,360,250,250};
 	/// <summary>
-	/// Number of hidden panels per stage, indexed by currentStage. It has 13 entries against 15 in
-	/// gameTimer, so a stage above 12 has a timer here but no panel count.
+	/// Number of hidden panels per stage, indexed by currentStage like gameTimer: 1 to 6, twice,
+	/// then 1 and 2 for stages 13 and 14.
 	/// </summary>
-	private int[] octoTotal = {0, 1, 2 ,3 ,4, 5, 6, 1, 2 ,3 ,4 , 5,  6};
+	private int[] octoTotal = {0, 1, 2 ,3 ,4, 5, 6, 1, 2 ,3 ,4 , 5,  6, 1, 2};
 	private int gTimer = 10 ;
 	private bool isMobile ;
 	private int scWidth ;
@@ -515,6 +515,7 @@ public class StageMan_4: MonoBehaviour
 	/// </summary>
 	IEnumerator PlayerGoal()
 	{
+		PlayerGoalChake = true ;
 		Mon_bbocka.gameObject.SetActive (false);
 		Mon_Joss.gameObject.SetActive (false);
 		Mon_turtle.gameObject.SetActive (false);
@@ -802,7 +803,8 @@ public class StageMan_4: MonoBehaviour
 					 crabPlus.gameObject.SetActive (true);
 					 warpJump = false ;
 					 crabTime = 0 ;
-					 StartCoroutine(crabDmg());
+					 StopCoroutine("crabDmg");
+					 StartCoroutine("crabDmg");
 			break ;	
  		case "joss" : pHp -= 8 ;
 					  speedSide = -18;

@@ -612,10 +612,9 @@ public class StageMan_5 : MonoBehaviour {
 			Vector3 newBranchPosition = new Vector3( branchPos , spPoint.position.y , 0.3f);
 			newBranch = (Transform)Instantiate(branch, newBranchPosition, Quaternion.identity);	
 			
-			// Mathf.Clamp(0, maxY, 1000) treats maxY as the lower bound, so up to 1000 it yields
-			// maxY. At maxY 300 the roll is Range(0,100), giving Maker(0) 80% of the time. Below
-			// 240 the upper bound is at most 80, so Maker(0) is always chosen.
-			if(UnityEngine.Random.Range(0 , (int)Mathf.Clamp(0, maxY, 1000)/3) < 80 ){
+			// maxY is capped at 1000. At maxY 300 the roll is Range(0,100), giving Maker(0) 80% of
+			// the time. Below 240 the upper bound is at most 80, so Maker(0) is always chosen.
+			if(UnityEngine.Random.Range(0 , (int)Mathf.Clamp(maxY, 0, 1000)/3) < 80 ){
 				newBranch.gameObject.GetComponent<Footing>().Maker(0);
 			}else{
 				newBranch.gameObject.GetComponent<Footing>().Maker(1);
@@ -770,6 +769,7 @@ public class StageMan_5 : MonoBehaviour {
 			// ticks.
 			warpJump = false;
 			crabTime = 0;
+			StopCoroutine("crabDmg");
 			StartCoroutine("crabDmg");
 			break;
 		

@@ -80,7 +80,7 @@ public class octo_panel : MonoBehaviour {
 		transform.Translate(Vector3.up * speed * Time.smoothDeltaTime * ranUp);
 		Vector3 postion = transform.position;
 		if(postion.y > 17f){
-			ranUp = -ranUp;
+			ranUp = -1;
 		}
 		if(postion.y < -2f) {
 			ranUp = 1;
@@ -91,7 +91,7 @@ public class octo_panel : MonoBehaviour {
 		transform.Translate(Vector3.left * speed * Time.smoothDeltaTime * ranLeft);
 		Vector3 postion = transform.position;
 		if(postion.y > 17f) {
-			ranUp = -ranUp;
+			ranUp = -1;
 		}
 		if(postion.y < -2f){
 			ranUp = 1;

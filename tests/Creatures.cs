@@ -30,6 +30,8 @@ public class Creatures
 		Assert.Equal("turtle", turtle.tag);
 		float manY = Play.Man.position.y;
 		Play.Bump(turtle);
+		List<GameObject> texts = Host.All("txtScore(Clone)");
+		Assert.InRange(texts[texts.Count - 1].transform.position.y, 0, 1);
 		Assert.Equal("crab", turtle.tag);
 		Assert.Equal(manY - 200, turtle.position.y, 0);
 		Play.Hold(new Vector3(0, -50, 0), 0.1f);
@@ -132,6 +134,7 @@ public class Creatures
 		Play.Open("Stage_4", "currentStage", 1, "StageGirl6", 1);
 		Play.Hold(new Vector3(0, 300, 0), 1.1f);
 		Transform icon = Play.Find("icon_girl").transform;
+		((Transform)Object.Instantiate(icon, new Vector3(0, 300, 0), Quaternion.identity)).GetComponent<Icon_Girl>().GirliconChick(13, 0);
 		Play.Hold(icon.position, 0.04f);
 		Assert.Null(icon.collider);
 		Assert.Equal(2, icon.localScale.x);
@@ -147,14 +150,14 @@ public class Creatures
 
 		Play.Open("Stage_3", "currentStage", 1, "StageGirl9", 1);
 		Play.Hold(new Vector3(-5, 8, 0), 161, 25);
-		Assert.Equal(2, Host.All("octo_panel(Clone)").Count);
+		Assert.Single(Host.All("octo_panel(Clone)"));
 		icon = Play.Find("icon_girl").transform;
 		Play.Hold(icon.position, 0.04f, 25);
 		Play.Hold(new Vector3(-5, 8, 0), 1, 25);
 		Color red = Play.Fade();
 		Assert.True(red.r > 0.3f && red.g == 0 && red.a > 0.2f);
 		Play.Hold(new Vector3(-5, 8, 0), 1, 25);
-		Assert.Single(Host.All("octo_panel(Clone)"));
+		Assert.Empty(Host.All("octo_panel(Clone)"));
 	}
 
 	[Fact]

@@ -105,6 +105,7 @@ public class Jobs
 		Play.Hold(new Vector3(-5, 8, 0), 1, 25);
 		Assert.Null(Play.Find("octo_panel(Clone)"));
 		Assert.False(Host.prefs.ContainsKey("St2_Mamed7"));
+		Play.Bump(((StageMan_3)Play.Controller).jewelry);
 		Play.Hold(new Vector3(-5, 8, 0), 30, 25);
 		Transform octopus = Play.Find("Octopus").transform;
 		Play.Attack(octopus, 15);
@@ -113,6 +114,9 @@ public class Jobs
 		Play.Hold(new Vector3(-5, 8, 0), 4, 25);
 		Assert.Null(Play.Find("Octopus"));
 		Assert.Equal(3, Host.prefs["St2_Mamed7"]);
+		Play.Run(1);
+		Assert.NotNull(Play.Drawn("Button", "Quit"));
+		Assert.Null(Play.Drawn("Button", "Replay"));
 	}
 
 	[Fact]
@@ -136,6 +140,9 @@ public class Jobs
 		Play.Run(3);
 		Assert.Equal(4, Host.prefs["St2_Mamed2"]);
 		Assert.Null(Play.Drawn("Button", "Replay"));
+
+		Play.Open("Stage_4", "currentStage", 13);
+		Assert.Single(Host.All("Scan_panel(Clone)"));
 	}
 
 	private static int Region(Vector3 p)

@@ -188,6 +188,15 @@ public class Rules
 		Assert.Null(Play.Find("St3_bong1"));
 		Assert.Null(Play.Find("St3_bong2"));
 		Assert.Null(Play.Find("St3_bong3"));
+
+		Play.Open("Stage_3", "currentStage", 10);
+		Play.Hold(new Vector3(-5, 8, 0), 4, 25);
+		tutos = Play.Find("tutos").GetComponent<St3_Tutos>();
+		tutos.SendMessage("DeadCheck", SendMessageOptions.RequireReceiver);
+		tutos.SendMessage("DeadCheck", SendMessageOptions.RequireReceiver);
+		Assert.Equal(3, Play.Get(tutos, "status"));
+		tutos.SendMessage("DeadCheck", SendMessageOptions.RequireReceiver);
+		Assert.Equal(8, Play.Get(tutos, "status"));
 	}
 
 	[Fact]
@@ -201,6 +210,18 @@ public class Rules
 		Assert.True(stage.octoGirl.activeSelf);
 		Assert.False(Host.prefs.ContainsKey("St2_Mamed7"));
 		MonoBehaviour girl = stage.octoGirl.GetComponent<St4_octopus>();
+		girl.transform.position = new Vector3(40, 40, 0);
+		girl.SendMessage("MoveReset", SendMessageOptions.RequireReceiver);
+		Vector3 target = (Vector3)Play.Get(girl, "movePoint");
+		for (int i = 0; i < 150 && (bool)Play.Get(girl, "moveStart"); i++)
+		{
+			Play.Hold(new Vector3(0, 300, 0), Play.Frame, 20);
+		}
+		Assert.InRange(Vector3.Distance(girl.transform.position, target), 0, 5);
+		Play.Hold(new Vector3(0, 300, 0), 0.26f, 20);
+		girl.SendMessage("MoveReset", SendMessageOptions.RequireReceiver);
+		Play.Hold(new Vector3(0, 300, 0), 1.84f, 20);
+		Assert.Equal("octopus_Move1", Play.Texture(girl.gameObject));
 		for (int touch = 1; touch <= 3; touch++)
 		{
 			Play.Hold(girl.transform.position, 0.04f, 20);
