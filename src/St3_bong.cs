@@ -54,7 +54,7 @@ public class St3_bong : MonoBehaviour {
         Vector3 nowPos = transform.position;
         nowPos.y = transY;
         // Moves ahead by 50 - ran: 49 units for the upper band, 48 for the lower.
-        nowPos.x += 50 + ran*-1;
+        nowPos.x += 50 - ran;
         transform.position = nowPos;
     }
 

@@ -296,7 +296,7 @@ public class StageMan_2 : MonoBehaviour
                 // Example: with beyer[0] = -180, once the player passes -180 a row spawns at -290.
                 // When the player passes -245 (linePos + 45), the flag clears and the next
                 // threshold is used.
-                int linePos = beyer[beyerNum] + -110;
+                int linePos = beyer[beyerNum] - 110;
                 lineMeter = (int)transform.position.y;
                 // lineAir makes sure each threshold spawns its row only once, even though this
                 // branch runs every spawn tick.
@@ -838,10 +838,10 @@ public class StageMan_2 : MonoBehaviour
         GUI.skin = skin;
         GoalGage();
 
-        string lb = "<size=  " + 160 + " ><color='white'>##</color></size>";
+        string lb = "<size=  160 ><color='white'>##</color></size>";
         lb = lb.Replace("##", "T:" + saveMeter);
         GUI.Label(new Rect(5, 1, widthCnt, hightCnt * 0.5f), lb);
-        lb = "<size=  " + 180 + " ><color='white'>##</color></size>";
+        lb = "<size=  180 ><color='white'>##</color></size>";
         lb = lb.Replace("##", "" + gTimer);
         GUI.Label(new Rect(widthCnt - 5, 1, widthCnt, hightCnt * 0.5f), lb);
 
@@ -860,7 +860,7 @@ public class StageMan_2 : MonoBehaviour
 
         if (PlayerGoalChake && isDead == false)
         {
-            lb = "<size=  " + 140 + " ><color='white'>Stage Clear</color></size>";
+            lb = "<size=  140 ><color='white'>Stage Clear</color></size>";
             GUI.Label(new Rect(widthCnt * 0.3f, hightCnt * 0.3f, widthCnt * 2, hightCnt * 0.5f), lb);
         }
 
@@ -905,9 +905,9 @@ public class StageMan_2 : MonoBehaviour
 
                 if (FB.IsLoggedIn == false)
                 {
-                    string lb1 = "<size=  " + 160 + " ><color='white'>##</color></size>";
+                    string lb1 = "<size=  160 ><color='white'>##</color></size>";
                     lb1 = lb1.Replace("##", "Top: " + saveMeter);
-                    string lb2 = "<size=  " + 160 + " ><color='white'>##</color></size>";
+                    string lb2 = "<size=  160 ><color='white'>##</color></size>";
                     lb2 = lb2.Replace("##", "Sco: " + (int)maxY);
                     GUI.Label(new Rect(widthCnt * 0.6f, hightCnt * 0.65f, widthCnt * 2, hightCnt), lb1);
                     GUI.Label(new Rect(widthCnt * 0.6f, hightCnt * 0.85f, widthCnt * 2, hightCnt), lb2);

@@ -113,7 +113,7 @@ public class StageMan_3 : MonoBehaviour {
 	private	 int[] totalMeter = new int[]{0,-500,-600,-700,-750,-800,-850,-900,-1000,-1200,-1500,-5000,-10000};
 
 	public static int HightStage = 1;
-	public static int　currentStage=1;
+	public static int currentStage=1;
 
 	public GUITexture Fbicon;
 
@@ -318,7 +318,7 @@ public class StageMan_3 : MonoBehaviour {
 
 				// The gift row sits 110 below the current threshold. For beyer[0] = -180 it is
 				// placed at -290.
-				int	beyerHeight =beyer[beyerNum] + -110;
+				int	beyerHeight =beyer[beyerNum] - 110;
 
 				lineMeter =	(int)transform.position.y;
 

@@ -395,7 +395,7 @@ public class StageMan_5 : MonoBehaviour {
 		
 		if (this.MonDead){
 			// After death the player sinks at 0.5 units per second and spins 1 degree per frame.
-			transform.Translate((Vector3.down * Time.smoothDeltaTime) * 500 * 0.001f, Space.World);
+			transform.Translate(Vector3.down * Time.smoothDeltaTime * 0.5f, Space.World);
 			transform.Rotate (0, 0, 1);
 		}
 		//dead chake
