@@ -171,7 +171,7 @@ public class StageMan_5 : MonoBehaviour {
 		
 		//goal gage 
 		lineY = hightCnt * 0.8f;
-		lineX = ((Screen.width*0.5f) * 0.1f);
+		lineX = widthCnt * 0.1f;
 		headY = hightCnt * 1.3f;
 		
 		
@@ -294,7 +294,7 @@ public class StageMan_5 : MonoBehaviour {
 		// Spawning stops on death or once the camera top is within 30 of the goal, so nothing is
 		// spawned past the finish.
 		while(!isDead && maxY < maxMeter - 30){
-			float sTime = (float)UnityEngine.Random.Range(0.9f , 2.5f);
+			float sTime = UnityEngine.Random.Range(0.9f , 2.5f);
 			yield return new WaitForSeconds(sTime);
 			
 			Vector3 pos = Vector3.zero;
@@ -318,12 +318,12 @@ public class StageMan_5 : MonoBehaviour {
 				
 				// beyerNum indexes an 11-entry table and only grows, so it must stay below 11.
 				// With beyerNum 0 the gift row sits at 250+50 = 300.
-				int linePos = beyer[(int)beyerNum] + 50;
+				int linePos = beyer[beyerNum] + 50;
 				
 				lineMeter = (int)this.transform.position.y;
 				
 				//now meter  > meter * beyerNum
-				if(lineMeter > beyer[(int)beyerNum] && (lineAir == false)){
+				if(lineMeter > beyer[beyerNum] && (lineAir == false)){
 					//beyer
 					lineAir = true;
 					Instantiate(gift, new Vector3 ( 1, linePos, 0), Quaternion.identity);
@@ -467,7 +467,7 @@ public class StageMan_5 : MonoBehaviour {
 		
 		// The player is enlarged and placed 4 units right of the girl for the kiss animation,
 		// which runs 6 cycles of 1 s.
-		transform.localScale = new UnityEngine.Vector3(3.2f, 3.2f, 1);
+		transform.localScale = new Vector3(3.2f, 3.2f, 1);
 		Vector3 goalPosition =  new Vector3 (girlPosition.x + 4 , girlPosition.y, girlPosition.z);
 		transform.position = goalPosition;
 		
@@ -622,7 +622,7 @@ public class StageMan_5 : MonoBehaviour {
 			
 			//向き
 			int letRight = UnityEngine.Random.Range(0,2) == 0 ? -1 : 1;
-			newBranch.renderer.material.mainTextureScale = new Vector2((float)letRight ,1.0f);
+			newBranch.renderer.material.mainTextureScale = new Vector2(letRight ,1.0f);
 		}
 	}
 	
