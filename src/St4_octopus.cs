@@ -50,14 +50,14 @@ public class St4_octopus : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        float movePointNew = Vector3.Distance(transform.position, movePoint);
+        float pointDistance = Vector3.Distance(transform.position, movePoint);
 
         if (moveStart == true)
             transform.Translate((movePoint - opos) * Time.smoothDeltaTime * 0.5f);
 
-        if (movePointNew < 5f && moveStart == true)
+        if (pointDistance < 5f && moveStart == true)
             moveStart = false;
-        if (movePointNew < -5f && moveStart == true)
+        if (pointDistance < -5f && moveStart == true)
             moveStart = false;
 
         // Leaving the ±82 box ends travel; DelayTime resets it within 10 s if it is still outside.

@@ -858,10 +858,10 @@ public class StageMan_4: MonoBehaviour
 		total = Game.FBManager.friends.Count ;
    		}
 		GUI.Label(new Rect( widthCnt/8f, _y, widthCnt, 110), "Friends = " + total ) ;
- 		string pos = null ;
+ 		string myID = null ;
  		if( Game.FBManager.instance != null && Game.FBManager.instance.photoOfMe != null )
  		{
- 		pos = Game.FBManager.instance.photoOfMe.name ;    
+ 		myID = Game.FBManager.instance.photoOfMe.name ;    
  		} 
   		GUI.EndScrollView();
  
@@ -924,8 +924,8 @@ public class StageMan_4: MonoBehaviour
 		audio.Play(); 
 		}  
 		// Any horizontal input on the end screen reloads the stage, acting as a keyboard replay.
-		float ud = Input.GetAxis("Horizontal") ;
-		if (ud != 0)
+		float moveX = Input.GetAxis("Horizontal") ;
+		if (moveX != 0)
 		{
  		Application.LoadLevel("Stage_4");
 		}
